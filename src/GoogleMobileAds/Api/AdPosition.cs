@@ -1,0 +1,16 @@
+/*
+ * Lists the screen anchor points for placing an ad, with fixed integer values.
+ */
+namespace GoogleMobileAds.Api
+{
+    public enum AdPosition
+    {
+        Top = 0,
+        Bottom = 1,
+        TopLeft = 2,
+        TopRight = 3,
+        BottomLeft = 4,
+        BottomRight = 5,
+        Center = 6
+    }
+}
