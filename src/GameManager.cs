@@ -258,8 +258,9 @@ public class GameManager : MonoBehaviour {
   }
 
   /// <summary>
-  /// Profiles: 0 is a person on this device, 1 a player with no device control, and 2–4 the three
-  /// AI kinds, which load the probability tables first. Any other value leaves its entry null.
+  /// Profiles: 0 is a person on this device, 1 a player with no device control, 2–4 the three
+  /// AI kinds, which load the probability tables first, and 5 the random opponent. Any other value
+  /// leaves its entry null.
   /// </summary>
   private void PlayerProfilSet() {
     PMs = new PlayerManager[numberOfPlayers];
@@ -278,6 +279,8 @@ public class GameManager : MonoBehaviour {
       } else if (StaticData.playerProfil[i] == 4) {
         PMs[i] = new PlayerManager_ProtectiveAI();
         StaticProbs.SetProbs();
+      } else if (StaticData.playerProfil[i] == 5) {
+        PMs[i] = new PlayerManager_BasicAI();
       }
     }
   }

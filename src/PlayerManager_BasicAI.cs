@@ -113,6 +113,8 @@ public class PlayerManager_BasicAI : PlayerManager
 		figure = figureToDo[UnityEngine.Random.Range(0, figureToDo.Count)];
 		// Each figure is removed after use, so none is scored twice.
 		figureToDo.Remove(figure);
+		// ValidateScoreForThisFigure reads figureChosen; the board display reads figureSelected.
+		figureChosen = figure;
 		gameManager.figureSelected = figure;
 		ValidateScoreForThisFigure();
 		isDone = true;
