@@ -25,8 +25,13 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            string answer = Execute(line);
-            if (answer.Length > 0) { Console.WriteLine(answer); }
+            // Like the engine's console, a fault in the game is printed and the game goes on.
+            try
+            {
+                string answer = Execute(line);
+                if (answer.Length > 0) { Console.WriteLine(answer); }
+            }
+            catch (Exception e) { Console.WriteLine(e); }
         }
     }
 

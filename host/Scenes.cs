@@ -62,6 +62,9 @@ public static class Scenes
         {
             field.SetValue(sound, Clip(field.Name, 0.3f));
         }
+        // A sound the manager does not name replays the source's clip: the scene gives each one.
+        sound.AS1.clip = sound.click;
+        sound.AS2.clip = sound.click;
 
         Obj("AdManager").AddComponent<AdManager>();
         Analytics analytics = Obj("Analytics").AddComponent<Analytics>();

@@ -452,6 +452,7 @@ public class GameManager : MonoBehaviour {
     AdaptSizePositionDiceController(topScreen, scale);
     AdaptSizePositionChart(topScreen, scale);
     AdaptSizeParticles(scale);
+    AdaptSizePositionYahtzeeAnimation(scale);
 
     if (moreSpace > 0) {
       AdaptAllThePositions(moreSpace);
@@ -1261,7 +1262,7 @@ public class GameManager : MonoBehaviour {
 
     // Batch simulation: each finished game is stored and the Board scene reloads until the
     // requested number of games is used up; the statistics below are then worked out over every
-    // stored game. Timer time is added only while games remain.
+    // stored game and printed, a line a player. Timer time is added only while games remain.
     StaticData.gamesLeft -= 1;
     if (StaticData.gamesLeft > 0) {
       StaticData.testTimer += timer;
@@ -1311,13 +1312,13 @@ public class GameManager : MonoBehaviour {
         }
         std = Mathf.Sqrt(std / nbOfResults);
         pResult.Sort();
-        // Median of the sorted scores: with 4 results the indices are 1 and 2, averaged; with an
-        // odd count such as 5, RoundToInt(2.5) is 2 (banker's rounding), so indices 1 and 2 are
-        // still used rather than the single middle one. A single result makes the second index 1,
-        // out of range for a one-element list.
-        float quartile1 = pResult[Mathf.RoundToInt(nbOfResults * 0.5f) - 1];
-        float quartile2 = pResult[Mathf.RoundToInt(nbOfResults * 0.5f)];
-        float median = (quartile1 + quartile2) * 0.5f;
+        // Median of the sorted scores: the middle one for an odd count; with 4 results the indices
+        // are 1 and 2, averaged.
+        float median = pResult[nbOfResults / 2];
+        if (nbOfResults % 2 == 0) {
+          median = (pResult[nbOfResults / 2 - 1] + pResult[nbOfResults / 2]) * 0.5f;
+        }
+        Debug.Log("Player " + (i + 1) + ": wins " + playerWins[i] + ", highest " + playerHighest[i] + ", mean " + pmean + ", std " + std + ", median " + median);
       }
     }
   }

@@ -299,6 +299,11 @@ public class NewGameManager : MonoBehaviour
     public void ConfigureNewGame()
     {
         StaticData.numberOfPlayers = numberOfPlayers;
+        // The modes MenuManager.LaunchGame names: one player trains, two on this device play in
+        // "tutorial" mode, and a bot or an online player makes an "online" game.
+        StaticData.gameMode = "training";
+        if (multiIsOn && multiMode == 0) { StaticData.gameMode = "tutorial"; }
+        else if (multiIsOn || botIsOn) { StaticData.gameMode = "online"; }
 
         StaticData.playerProfil = new int[numberOfPlayers];
         StaticData.playerProfil[0] = 0;

@@ -127,7 +127,7 @@ public class ParticleEmitterCustom : MonoBehaviour {
 
     }
 
-    IEnumerator ParticleCoroutine(GameObject particle, float lifetime, float speed, float scale, float angle, Vector2 decalage, bool shrink, bool grow, bool slowdown, bool gravity, bool vanish)
+    IEnumerator ParticleCoroutine(GameObject particle, float lifetime, float speed, float scale, float angle, Vector2 decalage, bool shrink, bool grow, bool gravity, bool slowdown, bool vanish)
     {
         // setup particle
         RectTransform rect = particle.GetComponent<RectTransform>();

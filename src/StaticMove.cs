@@ -30,10 +30,9 @@ public class StaticMove : MonoBehaviour
             target.SetActive(true);
         }
 
-        // Each frame adds deltaTime / s, but the loop runs until t reaches s, so it lasts about s
-        // × s seconds: s = 0.5 gives roughly 0.25 s and s = 2 roughly 4 s. With s = 0 the loop is
-        // skipped.
-        while (t < s)
+        // Each frame adds deltaTime / s and the loop runs until t reaches 1, so it lasts s
+        // seconds.
+        while (t < 1)
         {
             t += Time.deltaTime / s;
             // Lerping from the current alpha with a growing t eases out. Mathf.Lerp clamps t to 1,
@@ -73,7 +72,7 @@ public class StaticMove : MonoBehaviour
             target.SetActive(true);
         }
 
-        while (t < s)
+        while (t < 1)
         {
             t += Time.deltaTime / s;
             c = Mathf.Lerp(c, a, t);
@@ -107,7 +106,7 @@ public class StaticMove : MonoBehaviour
             target.SetActive(true);
         }
 
-        while (t < s)
+        while (t < 1)
         {
             t += Time.deltaTime / s;
             c.a = Mathf.Lerp(c.a, a, t);
@@ -278,7 +277,7 @@ public class StaticMove : MonoBehaviour
             target.SetActive(true);
         }
 
-        while (t < s)
+        while (t < 1)
         {
             t += Time.deltaTime / s;
             c.a = Mathf.Lerp(c.a, a, t);
