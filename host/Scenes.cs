@@ -159,6 +159,7 @@ public static class Scenes
         GameObject diceBody = Grow(gm.DiceController, "1");
         dice.fromSideToSide = new AnimationCurve();
         dice.Dice = Enumerable.Range(0, StaticData.numberOfDices).Select(i => Btn("Dice" + i, diceBody, () => dice.LockOrUnlockThisDice(i))).ToArray();
+        foreach (GameObject die in dice.Dice) { Art(Grow(die, "1"), "kept").GetComponent<Image>().enabled = false; }
         dice.spritesForThisDiceTexture = new[] { DiceSprites("white"), DiceSprites("black") };
 
         gm.ActionController = Obj("ActionController", csObject);

@@ -152,9 +152,12 @@ public class Analytics : MonoBehaviour {
         });
 
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventLogin);
+        // Retention reporting is scheduled with the session; the ad SDK starts with the ads.
+        InitializePlugins();
         // Ads start here only from the second launch onward.
         if(!firstOpenEver && AdManager.instance != null) {
             AdManager.instance.InitiateAdvertising();
+            InitializePlugins();
         }
     }
 

@@ -57,6 +57,17 @@ public static class Game
 
     public static GameManager Board { get { return GameObject.FindWithTag("GameController").GetComponent<GameManager>(); } }
 
+    /// <summary>What the game prints while the action runs.</summary>
+    public static string Printed(Action action)
+    {
+        var printed = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(printed);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return printed.ToString();
+    }
+
     /// <summary>Runs frames until the condition holds, failing after that much game time.</summary>
     public static void Until(Func<bool> condition, float seconds = 600f)
     {

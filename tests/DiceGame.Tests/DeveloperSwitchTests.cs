@@ -1,10 +1,8 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class BatchTests
+public class DeveloperSwitchTests
 {
     /// <summary>A developer's batch: the new-game screen launches, and before the board loads the
     /// switches are set as `set` would set them.</summary>
@@ -18,14 +16,10 @@ public class BatchTests
         {
             Assert.Equal(string.Empty, Host.Execute("set " + set));
         }
-        var printed = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(printed);
-        try { Game.Until(() => StaticData.gamesLeft == 0, 1200); }
-        finally { Console.SetOut(console); }
+        string printed = Game.Printed(() => Game.Until(() => StaticData.gamesLeft == 0, 1200));
 
         Assert.Equal(3, StaticData.results.Count);
-        string[] lines = printed.ToString().Split('\n').Where(l => l.StartsWith("Player ")).ToArray();
+        string[] lines = printed.Split('\n').Where(l => l.StartsWith("Player ")).ToArray();
         Assert.Equal(2, lines.Length);
         for (int p = 0; p < 2; p++)
         {
@@ -34,5 +28,24 @@ public class BatchTests
             Assert.StartsWith("Player " + (p + 1) + ": wins " + wins + ", highest " + scores[2] + ",", lines[p]);
             Assert.EndsWith("median " + scores[1], lines[p].TrimEnd());
         }
+    }
+
+    [Fact]
+    public void ShownComputerMovesPutItsDiceOnTheBoard()
+    {
+        Game.StartReturning();
+        Host.Execute("set showMovesOfAI true");
+        Game.Click("NewGameButton");
+        Game.Click("BotOnButton");
+        Game.Click("NewGamePlayButton");
+        Game.Wait(1);
+        Game.Until(() => Game.Board.PMs != null && !Game.Board.paused);
+        Game.Click("RollButton");
+        Game.Wait(1);
+        Game.Click("FigureContainer12/0/0");
+        Game.Click("PlayButton");
+        Game.Until(() => StaticData.isAI);
+        Game.Wait(0.5f);
+        Assert.Equal(5, Game.Show().Count(l => System.Text.RegularExpressions.Regex.IsMatch(l, "^Canvas/DiceController/1/Dice\\d/2: \\[white ")));
     }
 }
