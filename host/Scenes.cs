@@ -297,9 +297,7 @@ public static class Scenes
 
     static GameObject SettingsPanel(GameObject canvas, out GameObject bg, out GameObject body, UnityAction close)
     {
-        GameObject container = Obj("SettingsContainer", canvas, false);
-        bg = Obj("SettingsBG", container);
-        body = Obj("SettingsBody", container);
+        GameObject container = Panel("Settings", canvas, out bg, out body);
         SettingsManager settings = container.AddComponent<SettingsManager>();
         settings.musicOn = Sprite("music on");
         settings.musicOff = Sprite("music off");
@@ -318,9 +316,7 @@ public static class Scenes
 
     static GameObject StatPanel(GameObject canvas, out GameObject bg, out GameObject body, UnityAction close)
     {
-        GameObject container = Obj("StatContainer", canvas, false);
-        bg = Obj("StatBG", container);
-        body = Obj("StatBody", container);
+        GameObject container = Panel("Stat", canvas, out bg, out body);
         StatisticsManager stats = container.AddComponent<StatisticsManager>();
         stats.DataTitleBody = Obj("DataTitleBody", body);
         stats.TrainingBody = Obj("TrainingBody", body);
@@ -333,9 +329,7 @@ public static class Scenes
 
     static GameObject RulesPanel(GameObject canvas, out GameObject bg, out GameObject body, UnityAction close)
     {
-        GameObject container = Obj("RulesContainer", canvas, false);
-        bg = Obj("RulesBG", container);
-        body = Obj("RulesBody", container);
+        GameObject container = Panel("Rules", canvas, out bg, out body);
         RulesManager rules = container.AddComponent<RulesManager>();
         rules.CorpusBody = Obj("CorpusBody", body);
         rules.DotsBody = Obj("DotsBody", body);
@@ -347,6 +341,15 @@ public static class Scenes
         rules.LeftButton = Btn("RulesLeftButton", body, () => rules.ArrowClickedOn(false));
         rules.RightButton = Btn("RulesRightButton", body, () => rules.ArrowClickedOn(true));
         Btn("CloseRulesButton", body, close);
+        return container;
+    }
+
+    /// <summary>A panel that opens later: its container, background and body.</summary>
+    static GameObject Panel(string name, GameObject canvas, out GameObject bg, out GameObject body)
+    {
+        GameObject container = Obj(name + "Container", canvas, false);
+        bg = Obj(name + "BG", container);
+        body = Obj(name + "Body", container);
         return container;
     }
 
