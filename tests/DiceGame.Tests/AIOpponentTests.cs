@@ -4,26 +4,12 @@ using Xunit;
 
 public class AIOpponentTests
 {
-    /// <summary>A batch of AI-only games from the new-game screen; with gamesLeft reaching 0 the
-    /// last game's board stays loaded.</summary>
-    static void RunBatch(string profiles, int games, int seed)
-    {
-        Game.StartReturning(seed);
-        Game.Click("NewGameButton");
-        Game.Click("NewGamePlayButton");
-        foreach (string set in new[] { "testRunning true", "gamesLeft " + games, "numberOfPlayers 2", "playerProfil " + profiles })
-        {
-            Assert.Equal(string.Empty, Host.Execute("set " + set));
-        }
-        Game.Until(() => StaticData.gamesLeft == 0, 300 * games);
-    }
-
     [Theory]
     [InlineData("2,5", 4)]
     [InlineData("3,4", 5)]
     public void AIGameEndsWithEveryFigureScoredOnceByEachPlayer(string profiles, int seed)
     {
-        RunBatch(profiles, 1, seed);
+        Game.RunBatch(profiles, 1, seed);
 
         GameManager board = Game.Board;
         Assert.Equal(13, board.numberOfRoundsDone);
@@ -124,7 +110,7 @@ public class AIOpponentTests
     [Fact]
     public void WiseProfileOutscoresTheRandomOneOverTwentyGames()
     {
-        RunBatch("2,5", 20, 7);
+        Game.RunBatch("2,5", 20, 7);
 
         Assert.Equal(20, StaticData.results.Count);
         double wise = StaticData.results.Average(r => r[0]);

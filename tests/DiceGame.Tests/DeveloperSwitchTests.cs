@@ -4,19 +4,10 @@ using Xunit;
 
 public class DeveloperSwitchTests
 {
-    /// <summary>A developer's batch: the new-game screen launches, and before the board loads the
-    /// switches are set as `set` would set them.</summary>
     [Fact]
     public void BatchPrintsEachPlayersFiguresWithTheMiddleScoreAsMedian()
     {
-        Game.StartReturning(seed: 3);
-        Game.Click("NewGameButton");
-        Game.Click("NewGamePlayButton");
-        foreach (string set in new[] { "testRunning true", "gamesLeft 3", "numberOfPlayers 2", "playerProfil 2,5" })
-        {
-            Assert.Equal(string.Empty, Host.Execute("set " + set));
-        }
-        string printed = Game.Printed(() => Game.Until(() => StaticData.gamesLeft == 0, 1200));
+        string printed = Game.Printed(() => Game.RunBatch("2,5", 3, 3));
 
         Assert.Equal(3, StaticData.results.Count);
         string[] lines = printed.Split('\n').Where(l => l.StartsWith("Player ")).ToArray();

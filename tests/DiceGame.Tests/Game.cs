@@ -57,6 +57,20 @@ public static class Game
 
     public static GameManager Board { get { return GameObject.FindWithTag("GameController").GetComponent<GameManager>(); } }
 
+    /// <summary>A batch of AI-only games from the new-game screen; with gamesLeft reaching 0 the
+    /// last game's board stays loaded.</summary>
+    public static void RunBatch(string profiles, int games, int seed)
+    {
+        StartReturning(seed);
+        Click("NewGameButton");
+        Click("NewGamePlayButton");
+        foreach (string set in new[] { "testRunning true", "gamesLeft " + games, "numberOfPlayers 2", "playerProfil " + profiles })
+        {
+            Assert.Equal(string.Empty, Host.Execute("set " + set));
+        }
+        Until(() => StaticData.gamesLeft == 0, 300 * games);
+    }
+
     /// <summary>What the game prints while the action runs.</summary>
     public static string Printed(Action action)
     {
