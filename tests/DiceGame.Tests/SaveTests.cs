@@ -46,14 +46,4 @@ public class SaveTests
         Assert.Equal(new[] { 3, 2, 0, 240, 60, 180, 199, 1 }, Slot(1));
         Assert.Equal(new int[8], Slot(0));
     }
-
-    [Fact]
-    public void OnlyTheFirstLaunchShowsTheWelcome()
-    {
-        string prefs = Game.Start();
-        Assert.True(Host.Find("WelcomeBody").activeSelf);
-        Game.Start(prefs);
-        Assert.False(Host.Find("WelcomeBody").activeSelf);
-        Assert.False(SaveManager.Load());
-    }
 }

@@ -20,27 +20,6 @@ public class ServiceTests
     }
 
     [Fact]
-    public void BannerIsRequestedAndTheInterstitialShownAtTheEnd()
-    {
-        string printed = Game.Printed(() =>
-        {
-            Game.StartReturning();
-            Game.Click("TrainingButton");
-            Game.Wait(2.5f);
-            for (int figure = 0; figure < StaticData.totalFigures; figure++)
-            {
-                Game.Click("RollButton");
-                Game.Wait(1);
-                Game.Click("FigureContainer" + figure + "/0/0");
-                Game.Click("PlayButton");
-                Game.Until(() => Game.Board.numberOfRoundsDone == figure + 1 && !Game.Board.paused || Host.Find("EndGameContainer").activeSelf);
-            }
-        });
-        Assert.Contains("Ads: banner", printed);
-        Assert.Matches("interstitial .* loaded(.|\n)*GA event: training/end/win(.|\n)*interstitial shown", printed);
-    }
-
-    [Fact]
     public void AnalyticsCountsScreensClicksPurchasesAndRetention()
     {
         string prefs = Game.Start();

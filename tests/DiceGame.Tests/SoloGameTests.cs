@@ -1,0 +1,104 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SoloGameTests
+{
+    /// <summary>One turn by taps: roll, keep die 0 (its face stays), roll again, score the
+    /// figure, play.</summary>
+    public static void PlayTurn(int figure)
+    {
+        Game.Click("RollButton");
+        Game.Wait(0.7f);
+        Game.Click("Dice0");
+        string kept = Host.Find("Dice0/2").GetComponent<Image>().sprite.name;
+        Game.Click("RollButton");
+        Game.Wait(0.7f);
+        Assert.Equal(kept, Host.Find("Dice0/2").GetComponent<Image>().sprite.name);
+        Game.Click("FigureContainer" + figure + "/0/0");
+        Game.Click("PlayButton");
+    }
+
+    static int Shown(string path) { return int.Parse(Game.TextOf(path)); }
+
+    /// <summary>With the end screen comes the end-game interstitial, requested when the ads
+    /// started with the launch.</summary>
+    [Fact]
+    public void TrainingGamePlayedByTapsEndsWithItsScoreSavedInSlotZero()
+    {
+        string prefs = Game.StartReturning();
+        string printed = Game.Printed(() =>
+        {
+            Game.Click("TrainingButton");
+            Game.Wait(2);
+            for (int round = 0; round < 13; round++)
+            {
+                PlayTurn(round);
+                Game.Until(() => Game.Board.numberOfRoundsDone == round + 1, 10);
+                Game.Wait(0.5f);
+            }
+            Game.Wait(6);
+        });
+        Assert.True(StaticData.bannerLoaded);
+        Assert.Matches("GA event: training/end/win(.|\n)*interstitial shown", printed);
+
+        int[] figures = Enumerable.Range(0, 13).Select(i => Shown("FigureContainer" + i + "/0/0/Square/Score")).ToArray();
+        PlayerManager player = Game.Board.PMs[0];
+        int expected = figures.Sum() + (figures.Take(6).Sum() >= 63 ? 35 : 0) + player.yahtzeeMinorBonus + player.yahtzeeMajorBonus;
+        Assert.Equal(expected, Shown("ScoreContainer/0/0/2"));
+        Assert.Equal(expected, Shown("OnePlayerResults/0/1"));
+        Assert.Contains("New best score", Game.TextOf("Dialog"));
+
+        Game.Start(prefs);
+        Assert.Equal(1, StaticData.numberOfGames[0]);
+        Assert.Equal(expected, StaticData.bestScore[0]);
+    }
+
+    [Fact]
+    public void OptionsPauseAndLeavingOrReplayingMidGameAsksFirst()
+    {
+        Game.StartReturning();
+        Game.Click("TrainingButton");
+        Game.Wait(2);
+        GameManager board = Game.Board;
+        PlayTurn(0);
+        Game.Until(() => board.numberOfRoundsDone == 1, 10);
+        Game.Wait(0.5f);
+
+        Game.Click("TopMenuOptionButton");
+        Assert.True(Host.Find("OptionsContainer").activeInHierarchy);
+        Assert.True(board.paused);
+        Game.Click("OptionsResumeButton");
+        Assert.False(board.paused);
+
+        Game.Click("TopMenuHomeButton");
+        Game.Wait(1);
+        Assert.True(Host.Find("LeavingContainer").activeInHierarchy);
+        Game.Click("StayButton");
+        Game.Wait(1);
+        Assert.False(Host.Find("LeavingContainer").activeInHierarchy);
+        Assert.Equal("Board", Engine.activeScene);
+
+        Game.Click("TopMenuOptionButton");
+        Game.Click("OptionsReplayButton");
+        Game.Wait(1);
+        Game.Click("LeaveButton");
+        Game.Wait(1);
+        Assert.NotSame(board, Game.Board);
+        Assert.Equal(0, Game.Board.numberOfRoundsDone);
+        Assert.Equal("training", StaticData.gameMode);
+
+        board = Game.Board;
+        Game.Wait(1);
+        PlayTurn(0);
+        Game.Until(() => board.numberOfRoundsDone == 1, 10);
+        Game.Wait(0.5f);
+        Game.Click("TopMenuHomeButton");
+        Game.Wait(1);
+        Game.Click("LeaveButton");
+        Game.Wait(1);
+        Assert.Equal("Menu", Engine.activeScene);
+        Assert.Equal(0, StaticData.numberOfGames[0]);
+    }
+}
