@@ -1389,9 +1389,11 @@ public class GameManager : MonoBehaviour {
     paused = false;
     if (PMs[currentPlayerId].isAI) {
       StaticData.isAI = true;
-      // The board's dice were hidden at the end of the last turn: the computer's first roll shows
-      // them again when its moves are shown, as a person's first roll does.
-      firstRoll = true;
+      // The board's dice were hidden at the end of the last turn: when the computer's moves are
+      // shown, its first roll shows them again, as a person's first roll does.
+      if (StaticData.showMovesOfAI) {
+        firstRoll = true;
+      }
       PMs[currentPlayerId].LaunchAI();
       StartCoroutine(LaunchTimerForAI());
     } else {
