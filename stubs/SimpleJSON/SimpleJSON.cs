@@ -50,15 +50,6 @@ namespace SimpleJSON
                 }
                 return new JSONNode(null, false, this, key);
             }
-            set
-            {
-                JsonNode copy = null;
-                if ((object)value != null && value.node != null)
-                {
-                    copy = value.node.DeepClone();
-                }
-                MakeObject()[key] = copy;
-            }
         }
 
         public JSONNode this[int index]

@@ -145,7 +145,6 @@ namespace UnityEngine
     {
         internal static double timeAsDouble;
         public static float deltaTime { get { return Engine.FrameTime; } }
-        public static float time { get { return (float)timeAsDouble; } }
         /// <summary>Simulated too, so waits run at once.</summary>
         public static float realtimeSinceStartup { get { return (float)timeAsDouble; } }
     }

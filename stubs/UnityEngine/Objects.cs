@@ -40,8 +40,6 @@ namespace UnityEngine
             go.transform.root.gameObject.keptOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Instantiate(original, position, rotation, null);
