@@ -410,9 +410,13 @@ public class ScreenManager : MonoBehaviour
                 winner = 1;
             }
 
-            if (StaticData.gameMode == "device")
+            if (StaticData.gameMode == "tutorial")
             {
                 temp = StaticLangage.winSentence[2] + (winner + 1).ToString() + StaticLangage.winSentence[3];
+                if (winner == -1)
+                {
+                    temp = StaticLangage.winSentence[6];
+                }
             }
             else
             {
@@ -596,8 +600,9 @@ public class ScreenManager : MonoBehaviour
       
         StartCoroutine(HideSettingsScreen());
 
-        // The name is pushed only when it changed during this visit and the mode is not device.
-        if(tempName != StaticData.myName && StaticData.gameMode != "device")
+        // The name is pushed only when it changed during this visit and the game is not a
+        // same-device one ("tutorial" mode).
+        if(tempName != StaticData.myName && StaticData.gameMode != "tutorial")
         {
             gameManager.ChangeName();
         }

@@ -30,9 +30,10 @@ public class StaticMove : MonoBehaviour
             target.SetActive(true);
         }
 
-        // Each frame adds deltaTime / s and the loop runs until t reaches 1, so it lasts s
-        // seconds.
-        while (t < 1)
+        // Each frame adds deltaTime / s, but the loop runs until t reaches s, so it lasts about s
+        // × s seconds: s = 0.5 gives roughly 0.25 s and s = 2 roughly 4 s. With s = 0 the loop is
+        // skipped.
+        while (t < s)
         {
             t += Time.deltaTime / s;
             // Lerping from the current alpha with a growing t eases out. Mathf.Lerp clamps t to 1,
@@ -72,7 +73,7 @@ public class StaticMove : MonoBehaviour
             target.SetActive(true);
         }
 
-        while (t < 1)
+        while (t < s)
         {
             t += Time.deltaTime / s;
             c = Mathf.Lerp(c, a, t);
@@ -106,7 +107,7 @@ public class StaticMove : MonoBehaviour
             target.SetActive(true);
         }
 
-        while (t < 1)
+        while (t < s)
         {
             t += Time.deltaTime / s;
             c.a = Mathf.Lerp(c.a, a, t);
@@ -277,7 +278,7 @@ public class StaticMove : MonoBehaviour
             target.SetActive(true);
         }
 
-        while (t < 1)
+        while (t < s)
         {
             t += Time.deltaTime / s;
             c.a = Mathf.Lerp(c.a, a, t);

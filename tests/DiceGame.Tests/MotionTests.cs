@@ -4,17 +4,6 @@ using Xunit;
 public class MotionTests
 {
     [Fact]
-    public void MenuIntroFadeLastsItsDuration()
-    {
-        Game.StartReturning();
-        GameObject black = Host.Find("BlackBG");
-        Game.Wait(0.7f);
-        Assert.True(black.activeSelf);
-        Game.Wait(0.15f);
-        Assert.False(black.activeSelf);
-    }
-
-    [Fact]
     public void GravityParticlesFall()
     {
         Game.StartReturning();

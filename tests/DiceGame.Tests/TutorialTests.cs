@@ -17,6 +17,8 @@ public class TutorialTests
         // Steps 5..12: roll, keep the two 6s, roll, keep the third 6, roll, score the sixes, play.
         Game.Click("RollButton");
         Game.Wait(3);
+        Assert.True(Host.Find("Tutorial2Text").activeInHierarchy);
+        Assert.StartsWith("TAP dice to KEEP them", Game.TextOf("Tutorial2Text"));
         Game.Click("Dice1");
         Game.Click("Dice3");
         Game.Wait(1);
