@@ -18,6 +18,7 @@ using UnityEngine.UI;
 public static class Host
 {
     public const string DefaultPrefsFile = "dicegame-prefs.json";
+    public const string TrackingHost = "track.studio.example";
 
     public static void Main(string[] args)
     {
@@ -35,7 +36,8 @@ public static class Host
         }
     }
 
-    /// <summary>Sets the platform up as a phone would and loads the menu.</summary>
+    /// <summary>Sets the platform up as a phone would, with the tracking stand-in, and loads the
+    /// menu.</summary>
     public static void Boot(string prefsFile)
     {
         Application.identifier = "com.dicestudio.dicegame";
@@ -44,6 +46,9 @@ public static class Host
         Screen.height = 1920;
         Screen.dpi = 480;
         PlayerPrefs.UseFile(prefsFile);
+        // The tracking server's stand-in answers for its host; an address set before (a test's)
+        // stays.
+        if (!WWW.addresses.ContainsKey(TrackingHost)) { WWW.addresses[TrackingHost] = TrackingServer.Start(); }
         Scenes.Register();
         Engine.LoadScene("Menu");
     }

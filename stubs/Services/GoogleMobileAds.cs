@@ -1,7 +1,10 @@
-// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): ad requests always succeed at once
-// and nothing is drawn; each step is printed with Debug.Log. AdPosition lives in src/.
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): ad requests always succeed at once,
+// a shown ad is a placeholder object on screen that a tap clicks, and each step is printed with
+// Debug.Log. AdPosition lives in src/.
 using System;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace GoogleMobileAds.Api
 {
@@ -45,16 +48,33 @@ namespace GoogleMobileAds.Api
     {
     }
 
+    /// <summary>An ad on screen: a placeholder image named after it, with a button, kept across
+    /// scenes as the SDK's overlay is.</summary>
+    static class AdView
+    {
+        public static GameObject Make(string name, Transform parent, UnityAction tapped)
+        {
+            var view = new GameObject(name);
+            view.transform.SetParent(parent);
+            view.AddComponent<Image>().sprite = new Sprite { name = name };
+            view.AddComponent<Button>().onClick.AddListener(tapped);
+            UnityEngine.Object.DontDestroyOnLoad(view);
+            return view;
+        }
+    }
+
     public class InterstitialAd
     {
         private string adUnitId;
         private bool loaded;
 
-        // The stand-in never fails to load and is never clicked, so these two are never raised.
+        private GameObject view;
+
+        // The stand-in never fails to load, so this is never raised.
 #pragma warning disable CS0067
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 #pragma warning restore CS0067
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string adUnitId)
@@ -73,10 +93,27 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        // Nothing is drawn: the ad is closed again straight away.
+        // A tap on the ad is a click; its close button takes it off the screen.
         public void Show()
         {
             Debug.Log("Ads: interstitial shown");
+            view = AdView.Make("Interstitial", null, Click);
+            AdView.Make("InterstitialClose", view.transform, Close);
+        }
+
+        private void Click()
+        {
+            Debug.Log("Ads: interstitial clicked");
+            if (OnAdLeavingApplication != null)
+            {
+                OnAdLeavingApplication(this, EventArgs.Empty);
+            }
+        }
+
+        private void Close()
+        {
+            Debug.Log("Ads: interstitial closed");
+            UnityEngine.Object.Destroy(view);
             if (OnAdClosed != null)
             {
                 OnAdClosed(this, EventArgs.Empty);
@@ -96,10 +133,7 @@ namespace GoogleMobileAds.Api
         private AdSize adSize;
         private AdPosition position;
 
-        // The stand-in banner is never clicked, so this is never raised.
-#pragma warning disable CS0067
         public event EventHandler<EventArgs> OnAdLeavingApplication;
-#pragma warning restore CS0067
         public event EventHandler<EventArgs> OnAdLoaded;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
@@ -109,8 +143,8 @@ namespace GoogleMobileAds.Api
             this.position = position;
         }
 
-        // Like the real SDK, the loaded callback comes later (next frame), so handlers added
-        // right after LoadAd still hear it.
+        // Like the real SDK, the banner shows and its loaded callback comes later (next frame), so
+        // handlers added right after LoadAd still hear it.
         public void LoadAd(AdRequest request)
         {
             Debug.Log("Ads: banner " + adUnitId + " " + adSize.width + "x" + adSize.height + " at " + position + " loaded");
@@ -119,9 +153,19 @@ namespace GoogleMobileAds.Api
 
         private void RaiseLoaded()
         {
+            AdView.Make("Banner", null, Click);
             if (OnAdLoaded != null)
             {
                 OnAdLoaded(this, EventArgs.Empty);
+            }
+        }
+
+        private void Click()
+        {
+            Debug.Log("Ads: banner clicked");
+            if (OnAdLeavingApplication != null)
+            {
+                OnAdLeavingApplication(this, EventArgs.Empty);
             }
         }
     }

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text.Json;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -64,17 +63,27 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
-    /// <summary>Really fetches its URL; without a network it ends with an error.</summary>
+    /// <summary>Really fetches its URL, and waits for the answer when it is made, so a coroutine
+    /// that yields it goes on at the next frame; without an answer it ends with an error.</summary>
     public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-        readonly Task<string> request;
 
-        public WWW(string url) { request = client.GetStringAsync(url); }
+        /// <summary>The host's setting: a request for a host named here goes to the address given
+        /// (scheme, host and port), with its path and query.</summary>
+        public static readonly Dictionary<string, string> addresses = new Dictionary<string, string>();
 
-        public override bool keepWaiting { get { return !request.IsCompleted; } }
-        public string error { get { return request.IsCompletedSuccessfully || !request.IsCompleted ? null : request.Exception?.GetBaseException().Message ?? "cancelled"; } }
-        public string text { get { return request.IsCompletedSuccessfully ? request.Result : string.Empty; } }
+        public WWW(string url)
+        {
+            Uri uri = new Uri(url);
+            if (addresses.TryGetValue(uri.Host, out string address)) { url = address + uri.PathAndQuery; }
+            try { text = client.GetStringAsync(url).GetAwaiter().GetResult(); }
+            catch (Exception e) { error = e.GetBaseException().Message; }
+        }
+
+        public override bool keepWaiting { get { return false; } }
+        public string error { get; private set; }
+        public string text { get; private set; } = string.Empty;
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -19,28 +21,50 @@ public class ServiceTests
         Assert.True(SoundManager.instance.AS1.isPlaying);
     }
 
+    /// <summary>From the start: the tracking stand-in's reply is kept and sent back at the next
+    /// launch, retention events go out, and taps on the banner are clicks, a repeat within 10 s
+    /// dropped.</summary>
     [Fact]
-    public void AnalyticsCountsScreensClicksPurchasesAndRetention()
+    public void AnalyticsKeepsTheTrackingReplyAndCountsBannerClicksAndRetention()
     {
         string prefs = Game.Start();
+        Assert.True(PlayerPrefs.HasKey("countrycode"));
+        Assert.True(PlayerPrefs.HasKey("cohortid"));
+        Assert.Contains("YOUR_BANNER_UNIT_ID", PlayerPrefs.GetString("cperc"));
         PlayerPrefs.SetString("install_date", DateTime.UtcNow.AddDays(-6).ToString("yyyy-MM-dd"));
-        PlayerPrefs.SetString("cperc", "[[\"unit\",0.5]]");
+        string cohort = PlayerPrefs.GetString("cohortid");
         string launch = Game.Printed(() => { Game.Start(prefs); Game.Wait(5); });
+        Assert.Contains("Tracking: session g=dicegame v=1.0 i=" + PlayerPrefs.GetString("install_date") + " cc=" + PlayerPrefs.GetString("countrycode") + " cid=" + cohort, launch);
         Assert.Contains("GA screen: menu", launch);
         Assert.Matches("D3(.|\n)*D4(.|\n)*D5(.|\n)*D6", launch);
         Assert.DoesNotContain("D7", launch);
         Assert.Contains("AppLovin", launch);
 
-        string clicks = Game.Printed(() =>
-        {
-            Analytics.instance.SendClick("admob", "pub/unit");
-            Analytics.instance.SendClick("admob", "pub/unit");
-            Game.Wait(11);
-            Analytics.instance.SendClick("admob", "pub/other");
-        });
+        string clicks = Game.Printed(() => { Game.Click("Banner"); Game.Click("Banner"); });
         Assert.Single(Regex.Matches(clicks, "ad_click_loop "));
-        Assert.Single(Regex.Matches(clicks, "ad_click_loop_2"));
         Assert.Single(Regex.Matches(clicks, "ecommerce_purchase"));
-        Assert.Equal(2, PlayerPrefs.GetInt("acicount"));
+        Assert.Single(Regex.Matches(clicks, "Tracking: click n=admob p=YOUR_BANNER_UNIT_ID c=" + cohort));
+        clicks = Game.Printed(() => { Game.Wait(11); Game.Click("Banner"); });
+        Assert.Contains("ad_click_loop_2", clicks);
+    }
+
+    [Fact]
+    public void SessionRegistrationWithoutAnAnswerIsTriedAgainThirtySecondsLater()
+    {
+        string tracking = TrackingServer.Start();
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        WWW.addresses[Host.TrackingHost] = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        try
+        {
+            Game.Start();
+            Game.Wait(29);
+            Assert.False(PlayerPrefs.HasKey("countrycode"));
+            WWW.addresses[Host.TrackingHost] = tracking;
+            Game.Wait(2);
+            Assert.True(PlayerPrefs.HasKey("countrycode"));
+        }
+        finally { WWW.addresses[Host.TrackingHost] = tracking; }
     }
 }

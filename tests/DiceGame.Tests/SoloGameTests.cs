@@ -23,7 +23,7 @@ public class SoloGameTests
     static int Shown(string path) { return int.Parse(Game.TextOf(path)); }
 
     /// <summary>With the end screen comes the end-game interstitial, requested when the ads
-    /// started with the launch.</summary>
+    /// started with the launch: a tap on it is a click, its close button takes it away.</summary>
     [Fact]
     public void TrainingGamePlayedByTapsEndsWithItsScoreSavedInSlotZero()
     {
@@ -42,6 +42,9 @@ public class SoloGameTests
         });
         Assert.True(StaticData.bannerLoaded);
         Assert.Matches("GA event: training/end/win(.|\n)*interstitial shown", printed);
+        Assert.Contains("Tracking: click n=admob p=YOUR_INTERSTITIAL_UNIT_ID", Game.Printed(() => Game.Click("Interstitial")));
+        Game.Click("InterstitialClose");
+        Assert.Null(Host.Find("Interstitial"));
 
         int[] figures = Enumerable.Range(0, 13).Select(i => Shown("FigureContainer" + i + "/0/0/Square/Score")).ToArray();
         PlayerManager player = Game.Board.PMs[0];
