@@ -99,8 +99,9 @@ public class AdManager : MonoBehaviour {
     }
 
     void HandleFailedToLoadInterstitial (object sender, AdFailedToLoadEventArgs args) {
-        // A failed load lets a later call try again.
+        // A failed load lets a later call try again, with a new ad.
         interRequested = false;
+        DestroyInterstitial();
     }
 
     void HandleBannerLoaded (object sender, EventArgs args) {
@@ -122,8 +123,8 @@ public class AdManager : MonoBehaviour {
     }
 
     void HandleCloseInterstitial (object sender, EventArgs args) {
-        // Closing destroys the native ad; a new one comes only from another
-        // RequestEndGameInterstitial call.
-        DestroyInterstitial();
+        // Closing destroys the native ad that was shown, not one requested since; a new one comes
+        // only from another RequestEndGameInterstitial call.
+        ((InterstitialAd)sender).Destroy();
     }
 }

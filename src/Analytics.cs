@@ -101,7 +101,7 @@ public class Analytics : MonoBehaviour {
             if(!Application.RequestAdvertisingIdentifierAsync(
                    (string advertisingId, bool trackingEnabled, string error) => {
                 idfa = advertisingId;
-                idfa_limitad = trackingEnabled;
+                idfa_limitad = !trackingEnabled;
                 RegisterSession();
             })) {
                 RegisterSession();

@@ -288,9 +288,9 @@ public class DiceManager : MonoBehaviour
 
             diceImage[dice].sprite = animSprite[pos][diceSprite];
 
-            // The dice shrinks by 0.025 per frame for the first half, then grows back, capped at
-            // 1. The step is per frame, not per second, so the lowest scale depends on frame rate.
-            scale -= sign * 0.025f;
+            // The dice shrinks by 1.5 per second (0.025 a frame at 60 fps) for the first half, then
+            // grows back, capped at 1.
+            scale -= sign * 1.5f * Time.deltaTime;
             if (scale > 1) scale = 1;
 
             diceImage[dice].GetComponent<RectTransform>().localScale = new Vector3(scale, scale, scale);

@@ -265,6 +265,7 @@ public class MenuManager : MonoBehaviour {
 			};
 			StaticData.gameMode = "online";
 		}
+		animIsDone = false;
 		StartCoroutine(LaunchLoadSceneAnimation());
 		// Any other mode value still fades out and loads the board, using the StaticData already
 		// set.

@@ -41,8 +41,7 @@ public class ParticleEmitterCustom : MonoBehaviour {
     }
 
     /// <summary>
-    /// Creates new instances on every call. At the end of their life they are only deactivated,
-    /// never destroyed.
+    /// Creates new instances on every call. At the end of their life they are destroyed.
     /// </summary>
     public void StarsBurstEmitter(int type, int particlePerBurst) {
         for (int i = 0; i < particlePerBurst; i++) {
@@ -148,6 +147,7 @@ public class ParticleEmitterCustom : MonoBehaviour {
         // fade.
         Color particleColor = particle.GetComponentInChildren<UnityEngine.UI.Image>().color;
         particleColor.a = 1;
+        particle.GetComponentInChildren<UnityEngine.UI.Image>().color = particleColor;
         float t = 0;
         // Shrink reaches scale 0 exactly at lifetime, so 70 reaches 0 after 1 s. Grow uses twice
         // the rate and ends at three times the start scale.
@@ -197,8 +197,12 @@ public class ParticleEmitterCustom : MonoBehaviour {
             yield return null;
         }
 
-        // The particle is deactivated rather than destroyed, so prepared particles can be
-        // activated again.
-        particle.SetActive(false);
+        // A prepared particle is deactivated rather than destroyed, so it can be activated again;
+        // a burst one is destroyed.
+        if (preparedParticles.Contains(particle)) {
+            particle.SetActive(false);
+        } else {
+            Destroy(particle);
+        }
     }
 }

@@ -25,7 +25,7 @@ public class PlayerManager_ProtectiveAI : PlayerManager_WiseAI
 			6,
 			7,
 			5,
-			7,
+			8,
 			9,
 			10,
 			11,

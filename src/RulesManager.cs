@@ -64,6 +64,8 @@ public class RulesManager : MonoBehaviour
 
         StartCoroutine(StaticMove.ChangeUIAlphaOpacity(rulePage[currentPage], false, 0f, 0.3f));
         yield return new WaitForSeconds(0.3f);
+        // A second click during the wait finds the page already moved; past either end it stops.
+        if (right ? currentPage == pageNumber - 1 : currentPage == 0) { yield break; }
         rulePage[currentPage].SetActive(false);
 
         if (right) { currentPage++; }

@@ -639,6 +639,9 @@ public class ScreenManager : MonoBehaviour
         }
         else
         {
+            // While another screen animates the leaving screen does not open, so nothing is asked.
+            if (!animIsDone)
+                return;
             // Tells CloseLeavingScreen to restart the same game instead of returning to the menu
             // when the player confirms.
             redo = true;
@@ -763,6 +766,9 @@ public class ScreenManager : MonoBehaviour
         StartCoroutine(StaticMove.MoveUIObjectFromAToB(StatBody, new Vector2(-600, 30), LeaveWithBounce, t));
         yield return new WaitForSeconds(t);
         animIsDone = true;
+
+        // The game stays paused until the slide-out has finished.
+        gameManager.paused = false;
     }
 
     /*

@@ -108,6 +108,17 @@ public class AIOpponentTests
     }
 
     [Fact]
+    public void TwoPairsAreKeptByTheProtectiveForItsLastFigureTheFullHouse()
+    {
+        PlayerManager_WiseAI ai = NewAI(4);
+        for (int f = 0; f < 13; f++) { ai.figureIsDone[f] = f != 8; }
+        Decide(ai, new[] { 4, 4, 5, 5, 0 }, 2);
+
+        Assert.False(ai.isDone);
+        Assert.Equal(new[] { false, false, false, false, true }, ai.diceManager.diceCanBeRolled);
+    }
+
+    [Fact]
     public void WiseProfileOutscoresTheRandomOneOverTwentyGames()
     {
         Game.RunBatch("2,5", 20, 7);

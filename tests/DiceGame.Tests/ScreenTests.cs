@@ -90,5 +90,15 @@ public class ScreenTests
         }
         Assert.False(Active("RulesLeftButton"));
         Assert.True(Active("RulesRightButton"));
+
+        // A second click before the page has moved stops at the last page.
+        Game.Click("RulesRightButton");
+        Game.Wait(0.5f);
+        Game.Click("RulesRightButton");
+        Game.Wait(0.5f);
+        Game.Click("RulesRightButton");
+        Game.Click("RulesRightButton");
+        Game.Wait(0.5f);
+        Assert.EndsWith("[rules page 4]", page());
     }
 }

@@ -20,6 +20,18 @@ public class SoloGameTests
         Game.Click("PlayButton");
     }
 
+    /// <summary>A training game's thirteen turns by taps, to its end screen.</summary>
+    static void PlayGame()
+    {
+        for (int round = 0; round < 13; round++)
+        {
+            PlayTurn(round);
+            Game.Until(() => Game.Board.numberOfRoundsDone == round + 1, 10);
+            Game.Wait(0.5f);
+        }
+        Game.Wait(6);
+    }
+
     static int Shown(string path) { return int.Parse(Game.TextOf(path)); }
 
     /// <summary>With the end screen comes the end-game interstitial, requested when the ads
@@ -32,13 +44,7 @@ public class SoloGameTests
         {
             Game.Click("TrainingButton");
             Game.Wait(2);
-            for (int round = 0; round < 13; round++)
-            {
-                PlayTurn(round);
-                Game.Until(() => Game.Board.numberOfRoundsDone == round + 1, 10);
-                Game.Wait(0.5f);
-            }
-            Game.Wait(6);
+            PlayGame();
         });
         Assert.True(StaticData.bannerLoaded);
         Assert.Matches("GA event: training/end/win(.|\n)*interstitial shown", printed);
@@ -58,12 +64,30 @@ public class SoloGameTests
         Assert.Equal(expected, StaticData.bestScore[0]);
     }
 
+    /// <summary>Closing an interstitial after the next game has asked for its own leaves that
+    /// one in place.</summary>
+    [Fact]
+    public void EachTrainingGameEndsWithItsInterstitial()
+    {
+        Game.StartReturning();
+        Game.Click("TrainingButton");
+        Game.Wait(2);
+        PlayGame();
+        Game.Click("EndReplayButton");
+        Game.Wait(2);
+        Game.Click("InterstitialClose");
+        Assert.Contains("interstitial shown", Game.Printed(PlayGame));
+    }
+
     [Fact]
     public void OptionsPauseAndLeavingOrReplayingMidGameAsksFirst()
     {
         Game.StartReturning();
         Game.Click("TrainingButton");
+        // A second mode tapped during the fade to the board is ignored.
+        Game.Click("TwoPlayersButton");
         Game.Wait(2);
+        Assert.Equal("training", StaticData.gameMode);
         GameManager board = Game.Board;
         PlayTurn(0);
         Game.Until(() => board.numberOfRoundsDone == 1, 10);
@@ -73,6 +97,12 @@ public class SoloGameTests
         Assert.True(Host.Find("OptionsContainer").activeInHierarchy);
         Assert.True(board.paused);
         Game.Click("OptionsResumeButton");
+        Assert.False(board.paused);
+        Game.Click("TopMenuOptionButton");
+        Game.Click("OptionsStatisticsButton");
+        Game.Wait(1);
+        Game.Click("CloseStatButton");
+        Game.Wait(1);
         Assert.False(board.paused);
 
         Game.Click("TopMenuHomeButton");
@@ -97,7 +127,10 @@ public class SoloGameTests
         PlayTurn(0);
         Game.Until(() => board.numberOfRoundsDone == 1, 10);
         Game.Wait(0.5f);
+        Game.Click("TopMenuOptionButton");
         Game.Click("TopMenuHomeButton");
+        // Replay tapped while the leaving screen still opens asks nothing, so leaving goes home.
+        Game.Click("OptionsReplayButton");
         Game.Wait(1);
         Game.Click("LeaveButton");
         Game.Wait(1);
