@@ -130,10 +130,6 @@ public class Analytics : MonoBehaviour {
 
         if(PlayerPrefs.HasKey("install_date")) {
             install_date = PlayerPrefs.GetString("install_date");
-            string last_session = install_date;
-            if(PlayerPrefs.HasKey("last_session")) {
-                last_session = PlayerPrefs.GetString("last_session");
-            }
         }
         else {
             install_date = dateString;

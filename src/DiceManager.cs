@@ -13,7 +13,7 @@ public class DiceManager : MonoBehaviour
     public class SpriteArray
     {
         public Sprite[] multiSprites;
-        public Sprite[] staticSprites = new Sprite[6];
+        public Sprite[] staticSprites = new Sprite[StaticData.numberOfSides];
     }
 
    

@@ -69,7 +69,7 @@ public class MenuManager : MonoBehaviour {
 		StaticLangage.SetTexts("English");
 		BuildScene();
 		LaunchStartAnimation();
-		if ((UnityEngine.Object)Analytics.instance != (UnityEngine.Object)null)
+		if (Analytics.instance != null)
 		{
 			Analytics.instance.GA("menu", string.Empty, string.Empty, 0);
 		}

@@ -42,7 +42,7 @@ public class SaveManager : MonoBehaviour
         else
         {
             // On first launch the app version and the default name are stored alongside the save.
-            PlayerPrefs.SetString("first_version", (Application.version).ToString());
+            PlayerPrefs.SetString("first_version", Application.version);
             StaticData.myName = "You";
             PlayerPrefs.SetString("name", StaticData.myName);
         }
