@@ -22,9 +22,9 @@ public class ParticleEmitterCustom : MonoBehaviour {
     /// </summary>
     public ParticleEmitterCustom PrepareBurstEmitter(int particlePerBurst) {
 		for (int i = 0; i < particlePerBurst; i++) {
-            GameObject pj = Instantiate(particlePrefab, Vector2.zero, Quaternion.identity, transform);
-            pj.SetActive(false);
-            preparedParticles.Add(pj);
+            GameObject particle = Instantiate(particlePrefab, Vector2.zero, Quaternion.identity, transform);
+            particle.SetActive(false);
+            preparedParticles.Add(particle);
         }
         return this;
     }

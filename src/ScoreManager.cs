@@ -90,21 +90,21 @@ public class ScoreManager : MonoBehaviour {
 		}
 		// A run of 4 or 5 is kept by breaking out. A run that reaches the last side survives
 		// because the loop ends there. Counts [1,1,1,1,0,1] give a run of 4, so 30.
-		int streakLegth = 0;
+		int streakLength = 0;
 		for (int i = 0; i < numberOfSides; i++) {
 			if (numberOfDiceWithThisSide [i] > 0) {
-                streakLegth++;
+                streakLength++;
 			} else {
-				if (streakLegth == 4 || streakLegth == 5) {
+				if (streakLength == 4 || streakLength == 5) {
 					break;
 				}
-				streakLegth = 0;
+				streakLength = 0;
 			}
 		}
-		if (streakLegth > 3) {
+		if (streakLength > 3) {
 			scoreFigurePotential[9] = 30;
 		}
-		if (streakLegth > 4) {
+		if (streakLength > 4) {
 			scoreFigurePotential[10] = 40;
 		}
 	}
@@ -115,10 +115,8 @@ public class ScoreManager : MonoBehaviour {
 	/// </summary>
 	public static void CheckTheDicesCombinations(){ // ---> fonction qui regarde combien de paire et combien de 3 pour la figure en bas a droite!!!
 		if(numberOfDiceWithThisSide.Contains(2)){
-			int first = -1;
-			int last = -1;
-			first = numberOfDiceWithThisSide.IndexOf(2);
-			last = numberOfDiceWithThisSide.LastIndexOf(2);
+			int first = numberOfDiceWithThisSide.IndexOf(2);
+			int last = numberOfDiceWithThisSide.LastIndexOf(2);
 			if(first!=last){
 				doublePair = true;
 			}else{

@@ -327,26 +327,26 @@ public class ScreenManager : MonoBehaviour
      */
     IEnumerator ScorePlayerAnimation(int i, Text text, int score)
     {
-        float tempis = 0;
+        float shown = 0;
         // A score above 100 starts counting from 100 instead of 0, one step per frame. A score of
         // 250 shows 100 to 249 over 150 frames, and a score of 80 shows 0 to 79 over 80 frames.
         if (score > 100)//Text not limited in this case
         {
-            tempis = 100;
+            shown = 100;
         }
         // During the tutorial the start equals the score, so the loop is skipped and the final
         // score appears at once.
         if (StaticData.showTutorial)
         {
-            tempis = score;
+            shown = score;
         }
 
         StartCoroutine(gameManager.BounceTheGameObject(text.gameObject, 0.3f));
 
-        while (tempis < score)
+        while (shown < score)
         {
-            text.text = tempis.ToString();
-            tempis++;
+            text.text = shown.ToString();
+            shown++;
             yield return new WaitForEndOfFrame();
         }
 
@@ -375,7 +375,7 @@ public class ScreenManager : MonoBehaviour
             }
         }
 
-        string temp = string.Empty;
+        string sentence = string.Empty;
 
         int gameModeint = 0;
         //0 = DeviceBest, 1 = OnlineBest
@@ -388,14 +388,14 @@ public class ScreenManager : MonoBehaviour
         {
             // The score is placed between two fixed sentence parts. A new best score replaces the
             // whole sentence.
-            temp = StaticLangage.winSentence[0] + results[0].ToString() + StaticLangage.winSentence[1];
+            sentence = StaticLangage.winSentence[0] + results[0].ToString() + StaticLangage.winSentence[1];
 
             // bestScore is indexed by mode: 0 for device, 1 for online. The best score is compared
             // before anything here updates it.
             if (results[0] > StaticData.bestScore[gameModeint])
             {
                 showParticles = true;
-                temp = StaticLangage.winSentence[7];
+                sentence = StaticLangage.winSentence[7];
             }
         }
         else if (numberOfPlayers == 2)
@@ -412,10 +412,10 @@ public class ScreenManager : MonoBehaviour
 
             if (StaticData.gameMode == "tutorial")
             {
-                temp = StaticLangage.winSentence[2] + (winner + 1).ToString() + StaticLangage.winSentence[3];
+                sentence = StaticLangage.winSentence[2] + (winner + 1).ToString() + StaticLangage.winSentence[3];
                 if (winner == -1)
                 {
-                    temp = StaticLangage.winSentence[6];
+                    sentence = StaticLangage.winSentence[6];
                 }
             }
             else
@@ -423,20 +423,20 @@ public class ScreenManager : MonoBehaviour
                 // In online mode only a win by player 0 triggers particles.
                 if (winner == 0)
                 {
-                    temp = StaticLangage.winSentence[4];
+                    sentence = StaticLangage.winSentence[4];
                     showParticles = true;
                 }
                 else if (winner == 1)
                 {
-                    temp = StaticLangage.winSentence[5];
+                    sentence = StaticLangage.winSentence[5];
                 }
                 else if (winner == -1)
                 {
-                    temp = StaticLangage.winSentence[6];
+                    sentence = StaticLangage.winSentence[6];
                 }
             }
         }
-        Dialog.GetComponentInChildren<Text>().text = temp;
+        Dialog.GetComponentInChildren<Text>().text = sentence;
     }
 
     /*

@@ -184,8 +184,7 @@ public class StaticProbs : MonoBehaviour
 
     private static void SetFullHouseProbs()
     {
-        float[] a = new float[2];
-        a = new float[] { 0.1836134f, 0.038580246f };
+        float[] a = new float[] { 0.1836134f, 0.038580246f };
         AllFullHouseProb.Add(1, a);
         a = new float[] { 0.2494856f, 0.09259259f };
         AllFullHouseProb.Add(2, a);
@@ -250,20 +249,20 @@ public class StaticProbs : MonoBehaviour
         {
             UnityEngine.Debug.Log("number of dices : " + dices);
         }
-        float[] array = new float[StaticData.numberOfDices];
+        float[] probs = new float[StaticData.numberOfDices];
 
         if (rollsleft == 2)
         {
 
-            array = StaticProbs.AllKindProb[dices - 1][0];
+            probs = StaticProbs.AllKindProb[dices - 1][0];
         }
         else if (rollsleft == 1)
         {
 
-            array = StaticProbs.AllKindProb[dices - 1][1];
+            probs = StaticProbs.AllKindProb[dices - 1][1];
         }
 
-        return array;
+        return probs;
 
     }
 
@@ -274,18 +273,18 @@ public class StaticProbs : MonoBehaviour
     public static float ProbForFullHouse(int pos, int rollsLeft)
     {
 
-        float num = 0.0f;
+        float prob = 0.0f;
 
         if (rollsLeft == 2)
         {
-            num = StaticProbs.AllFullHouseProb[pos][0];
+            prob = StaticProbs.AllFullHouseProb[pos][0];
         }
         else if (rollsLeft == 1)
         {
-            num = StaticProbs.AllFullHouseProb[pos][1];
+            prob = StaticProbs.AllFullHouseProb[pos][1];
         }
 
-        return num;
+        return prob;
 
     }
 
@@ -296,26 +295,26 @@ public class StaticProbs : MonoBehaviour
     public static float[] StraightProbForThisString(string comb, int rollsLeft)
     {
 
-        float[] array2 = new float[2];
+        float[] probs = new float[2];
 
-        Prob val = StaticProbs.AllStraightProb[comb];
+        Prob prob = StaticProbs.AllStraightProb[comb];
 
         if (rollsLeft == 2)
         {
-            array2[0] = val.smallProbAfterFirstRoll;
-            array2[1] = val.largeProbAfterFirstRoll;
+            probs[0] = prob.smallProbAfterFirstRoll;
+            probs[1] = prob.largeProbAfterFirstRoll;
         }
         else if (rollsLeft == 1)
         {
-            array2[0] = val.smallProbAfterSecondRoll;
-            array2[1] = val.largeProbAfterSecondRoll;
+            probs[0] = prob.smallProbAfterSecondRoll;
+            probs[1] = prob.largeProbAfterSecondRoll;
         }
         else
         {
             UnityEngine.Debug.Log("pb de roll");
         }
 
-        return array2;
+        return probs;
     }
 
 	/// <summary>
@@ -325,10 +324,10 @@ public class StaticProbs : MonoBehaviour
 	/// </summary>
 	public static string CheckComb(string comb, int rollsLeft, bool smallDone)
 	{
-		bool flag = false;
+		bool known = false;
 		if (StaticProbs.allCombinations.Contains(comb))
 		{
-			flag = true;
+			known = true;
 		}
 		else if (StaticProbs.combToChange.Contains(comb))
 		{
@@ -357,11 +356,11 @@ public class StaticProbs : MonoBehaviour
 			{
 				comb = "25";
 			}
-			flag = true;
+			known = true;
 		}
 		// The strings produced by the first step are two-face keys that are not in combToCheck, so
 		// this step only reduces strings that were accepted unchanged.
-		if (flag && StaticProbs.combToCheck.Contains(comb))
+		if (known && StaticProbs.combToCheck.Contains(comb))
 		{
 			if (!smallDone)
 			{
@@ -404,7 +403,7 @@ public class StaticProbs : MonoBehaviour
 		}
 		// An empty string means no straight-table entry matches, which callers can test before
 		// calling StraightProbForThisString.
-		if (!flag)
+		if (!known)
 		{
 			comb = string.Empty;
 		}
